@@ -17,13 +17,13 @@ public class FireBaseManager : MonoBehaviour {
 	DependencyStatus dependencyStatus = DependencyStatus.UnavailableOther;
 
 	/// <summary>
-	/// Init is not called here, so Firebase setup and sceneCounterDict are only ready once Init
-	/// runs.
+	/// The first instance sets up Firebase and sceneCounterDict through Init.
 	/// </summary>
 	void Start () {
 		if (Instance == null) {
 			Debug.Log ("INIT");
 			Instance = this;
+			Init ();
 		}
 	}
 

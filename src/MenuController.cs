@@ -367,4 +367,12 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
         MasterControl.Instance.ShowLeaderBoard();
     }
 
+    /// <summary>
+    /// The start button plays the current level.
+    /// </summary>
+    public void PlayGame()
+    {
+        Controller.Instance.PrepareGame(levelData);
+    }
+
 }

@@ -34,12 +34,12 @@ public class PrefInfo
     public static bool IsHintUsedForThisLevel(int level)
     {
         if (Controller.TEST_MODE) return true;
-        // Apart from test mode, only these fixed levels return true.
+        // Apart from test mode, these fixed levels and any level whose hint was paid for return true.
         if (level == 1 || level == 2 || level == 22 || level == 33)
         {
             return true;
         }
-        return false;
+        return PlayerPrefs.GetInt("Hint_Level" + level, 0) == 1;
     }
 
     public static int GetTotalHint()

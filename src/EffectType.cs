@@ -1,0 +1,9 @@
+/// <summary>
+/// Pooled effects; each value indexes EffectManager's prefabs.
+/// </summary>
+public enum EffectType
+{
+    Explode,
+    ExplodeFirework,
+    StarPopUp
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Resets its state before a level is played again.
+/// </summary>
+public interface ICleanable
+{
+    void Clean();
+}
