@@ -13,7 +13,7 @@ public class LevelGenerator : MonoBehaviour, ICleanable {
 		int goal = int.Parse (line [1]);
 		int slices = int.Parse (line [2]);
 
-		GameObject level = new GameObject ("Level" + levelData.level);
+		GameObject level = new GameObject ("LevelMap" + levelData.level);
 		level.transform.SetParent (transform);
 		if (levelData.mode == Mode.Mode1) {
 			LevelMap_Mode1 map = level.AddComponent<LevelMap_Mode1> ();

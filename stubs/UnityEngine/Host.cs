@@ -130,6 +130,14 @@ namespace UnityEngine
             frame = 0;
             Time.time = 0f;
             PlayerPrefs.DeleteAll();
+            // As a domain reload does: each behaviour's static reference to an instance of its own is cleared.
+            foreach (Type t in typeof(Host).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Component))))
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.FieldType == t))
+                {
+                    f.SetValue(null, null);
+                }
+            }
             Firebase.Analytics.FirebaseAnalytics.events.Clear();
             Billing.Store.Reset();
         }
