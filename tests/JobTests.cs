@@ -131,7 +131,9 @@ public class JobTests
         Run("click ResultPanel Retry", "wait 1.5");
         Assert.False(Shown("ResultPanel"));
         Assert.Equal(new[] { "LEVEL 1", "0/1", "0/2" }, new[] { Text("LevelText"), Text("SliceText"), Text("StarText") });
-        Run("drop star", "drop star", "wait 2.5", "click ResultPanel NextLevel", "wait 1.5");
+        Run("drop star", "drop star", "wait 2.5", "click ResultPanel NextLevel", "wait 0.1");
+        Assert.True(Shown("FlashImage"));
+        Run("wait 1.4");
         Assert.Equal(new[] { "LEVEL 2", "0/2", "0/10" }, new[] { Text("LevelText"), Text("SliceText"), Text("MassText") });
     }
 
