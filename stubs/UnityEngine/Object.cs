@@ -161,7 +161,7 @@ namespace UnityEngine
         /// </summary>
         public T GetComponentInChildren<T>()
         {
-            return GetComponentsInTree<T>().FirstOrDefault();
+            return GetComponentsInTree<T>(true).FirstOrDefault();
         }
 
         internal IEnumerable<T> GetComponentsInTree<T>(bool activeOnly = false)
@@ -187,7 +187,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return gameObject.GetComponentsInTree<T>(true).FirstOrDefault();
+            return gameObject.GetComponentInChildren<T>();
         }
     }
 
