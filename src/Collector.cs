@@ -16,13 +16,14 @@ public class Collector : MonoBehaviour, ICleanable {
 	void OnTriggerEnter2D (Collider2D other)
 	{
 		Block block = other.GetComponent<Block> ();
+		StarBox starBox = other.GetComponent<StarBox> ();
 		EffectType effect = EffectType.StarPopUp;
 		if (block != null) {
 			totalMass [(int)block.type] += block.GetComponent<Rigidbody2D> ().mass;
 			selectedLevelMap.OnBlockDetroyed (block, totalMass [(int)block.type]);
 			effect = EffectType.Explode;
-		} else if (other.GetComponent<StarBox> () != null) {
-			selectedLevelMap.OnStarBoxDestroyed (other.GetComponent<StarBox> ());
+		} else if (starBox != null) {
+			selectedLevelMap.OnStarBoxDestroyed (starBox);
 			effect = EffectType.ExplodeFirework;
 		} else if (other.GetComponent<Star> () != null) {
 			selectedLevelMap.Check ();
