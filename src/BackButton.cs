@@ -3,13 +3,14 @@ using UnityEngine;
 
 /// <summary>
 /// Device back key. Screens and pop-ups register on a stack; the top one gets OnBack, and
-/// canPress stays false until Done releases it.
+/// canPress stays false until Done releases it and removes the entry that Back was called for.
 /// </summary>
 public class BackButton : MonoBehaviour
 {
     public static BackButton Instance;
     public bool canPress = true;
-    private Stack<OnBack> handlers = new Stack<OnBack>();
+    private List<OnBack> handlers = new List<OnBack>();
+    private OnBack closing;
 
     void Awake()
     {
@@ -26,31 +27,38 @@ public class BackButton : MonoBehaviour
 
     public void SetUp(OnBack onBack)
     {
-        handlers.Push(onBack);
+        handlers.Add(onBack);
     }
 
     public void Done()
     {
-        if (handlers.Count > 0)
+        // A pop-up opened while another screen was closing stays; the top goes if the entry is gone.
+        if (!handlers.Remove(closing) && handlers.Count > 0)
         {
-            handlers.Pop();
+            handlers.RemoveAt(handlers.Count - 1);
         }
         canPress = true;
     }
 
     /// <summary>
-    /// callOnBack false only blocks the key, for a caller that closes its screen itself.
+    /// callOnBack false only blocks the key, for a caller that closes its screen itself. The top
+    /// entry is remembered for Done, also while blocked.
     /// </summary>
     public void Back(bool callOnBack = true)
     {
-        if (!canPress || handlers.Count == 0)
+        if (handlers.Count == 0)
+        {
+            return;
+        }
+        closing = handlers[handlers.Count - 1];
+        if (!canPress)
         {
             return;
         }
         canPress = false;
         if (callOnBack)
         {
-            handlers.Peek().OnBack();
+            closing.OnBack();
         }
     }
 }
