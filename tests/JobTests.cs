@@ -247,7 +247,7 @@ public class JobTests
         Run("click PremiumPanel GetPremium", "wait 0.5");
         Assert.False(Shown("PremiumPanel"));
         Assert.Equal("NO CONNECTION", Text("Messageheader"));
-        Run("click MessagePanel Close", "wait 0.5");
+        Run("back", "wait 0.5");
         Assert.False(Shown("MessagePanel"));
         Run("back", "wait 0.5");
         Assert.True(Shown("Rate"));
@@ -263,7 +263,11 @@ public class JobTests
             Run("click Menu PlayGame", "wait 1", "back", "wait 1.5");
         }
         Assert.True(Shown("PremiumPanel"));
-        Run("click PremiumPanel Close", "wait 0.5", "click Menu PlayGame", "wait 1", "back", "wait 1.5");
+        Run("back", "wait 0.5");
+        Assert.False(Shown("PremiumPanel"));
+        Run("back", "wait 0.5");
+        Assert.True(Shown("ExitPanel"));
+        Run("back", "wait 0.5", "click Menu PlayGame", "wait 1", "back", "wait 1.5");
         Assert.False(Shown("PremiumPanel"));
         Assert.True(Shown("PremiumButton"));
         Assert.Contains("Leaderboard: sign-in failed", Output("click Menu ShowLeaderBoard"));

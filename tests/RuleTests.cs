@@ -137,6 +137,14 @@ public class RuleTests
         Assert.True(Shown("Menu"));
         Assert.False(Shown("Game"));
         Assert.Equal("60/60", Text("CurrentLevel"));
+        Run("back", "wait 0.5");
+        Assert.False(Shown("MessagePanel"));
+        Run("back", "wait 0.5");
+        Assert.True(Shown("ExitPanel"));
+        Run("back", "wait 0.5");
+        Level(5);
+        Assert.False(Shown("ResultPanel"));
+        Assert.Equal("0/1", Text("SliceText"));
     }
 
     [Fact]
