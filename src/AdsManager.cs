@@ -101,13 +101,15 @@ public class AdsManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns whether an AdMob rewarded video was actually shown; false when none has loaded yet.
+    /// Returns whether an AdMob rewarded video was actually shown; false when none has loaded yet,
+    /// as after a failed load, and then another is requested.
     /// </summary>
     public bool ShowRewardAdmob() {
         if (rewardBasedVideoAd.IsLoaded()) {
             rewardBasedVideoAd.Show();
             return true;
         }
+        rewardBasedVideoAd.LoadAd(CreateAdRequest(), rewardID);
         return false;
     }
 
@@ -149,6 +151,8 @@ public class AdsManager : MonoBehaviour {
 
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args) {
         MonoBehaviour.print("HandleRewardBasedVideoClosed event received");
+        // A video serves one show, so the next is loaded here with the handlers already attached.
+        rewardBasedVideoAd.LoadAd(CreateAdRequest(), rewardID);
     }
 
     /// <summary>

@@ -78,7 +78,7 @@ public class GameUI : MonoBehaviour, ICleanable
         totalSliceText.gameObject.active = true;
         totalMassText.gameObject.active = true;
 
-        if(!totalMassText.text.Equals(currentMass + "/" + totalMass)){
+        if(!totalMassText.text.Equals((int)currentMass + "/" + totalMass)){
             StartCoroutine(Poppop(totalMassText.transform));
         }
         if(!totalSliceText.text.Equals(currentCut + "/" + totalCut)){

@@ -13,7 +13,7 @@ public class LevelMap_Mode3 : LevelMap {
 	public int currentTotalSlice;
 	public int currentTotalStarBox;
 
-	private bool cleaning;
+	private int cleanCount;
 
 	public override void CalculateMedal ()
 	{
@@ -47,9 +47,9 @@ public class LevelMap_Mode3 : LevelMap {
 
 	public override void OnClean ()
 	{
-		// Flag cancels any pending Checking coroutine so a box destroyed before a reset is not
+		// The count cancels any pending Checking coroutine so a box destroyed before a reset is not
 		// counted afterward.
-		cleaning = true;
+		cleanCount++;
 		currentTotalSlice = 0;
 		currentTotalStarBox = 0;
 	}
@@ -69,13 +69,12 @@ public class LevelMap_Mode3 : LevelMap {
 
 	IEnumerator Checking ()
 	{
-		// Clearing the flag here means a new box destroyed after a reset still counts; each
-		// destroyed box starts its own coroutine and adds one.
-		cleaning = false;
+		// Each destroyed box starts its own coroutine and adds one, unless a reset comes before.
+		int count = cleanCount;
 		// Delay lets the box break apart before the count and a possible finish happen.
 		float timer = 1.7f;
 		while (timer > 0) {
-			if (cleaning) {
+			if (cleanCount != count) {
 				yield break;
 			}
 

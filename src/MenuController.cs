@@ -43,7 +43,8 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
         Instance = this;
         _transform = transform;
         BackButton.Instance.SetUp(this);
-        // Each branch matches one aspect ratio within 0.02. For example, 1080x1920 gives 0.5625
+        // Each branch matches one aspect ratio within 0.02; 8:16 only when nearer to it than to
+        // 0.4865, which lies within 0.02 of it. For example, 1080x1920 gives 0.5625
         // (9:16), so orthographic size is 5 and width is 345 - 7.85 = 337.15.
         float ratio = ((float)Screen.width) / ((float)Screen.height);
         Vector2 newSizeDelta = new Vector2(345f, 314f);
@@ -58,7 +59,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
             newSize = 5f;
             newSizeDelta.x = 345f + 29.11f;
         }
-        else if (Mathf.Abs(ratio - (8f / 16f)) < 0.02f)
+        else if (Mathf.Abs(ratio - (8f / 16f)) < 0.02f && Mathf.Abs(ratio - (8f / 16f)) < Mathf.Abs(ratio - 0.4864865f))
         {
             newSize = 5.8f;
             newSizeDelta.x = 300f;
@@ -177,7 +178,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
         }
         // Chapter k (zero-based) sits at y = 271 + 464 * k. With 2 finished chapters that is 1199,
         // so the button is bright outside 999..1399.
-        if (i < 271 + (PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter) * 464 - 200 || i > 271 + (PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter) * 464 + 200)
+        if (i < 271 + Mathf.Clamp(PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter, 0, Controller.totalChapter - 1) * 464 - 200 || i > 271 + Mathf.Clamp(PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter, 0, Controller.totalChapter - 1) * 464 + 200)
         {
             toLevelImage.color = new Color(1f, 1f, 1f, 0.6f);
         }
@@ -229,7 +230,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
     IEnumerator ToCurrentLevel()
     {
         // Chapter is one-based here, so with 0 finished levels the target is y = 271.
-        int currentChapter = Mathf.Max((PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter) + 1, 1);
+        int currentChapter = Mathf.Clamp((PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter) + 1, 1, Controller.totalChapter);
         float to = 271 + 464 * (currentChapter - 1);
         Vector3 toPos = new Vector3(menuHolderTransform.localPosition.x, to);
         while (Mathf.Abs(menuHolderTransform.localPosition.y - to) > 1f)

@@ -116,7 +116,7 @@ public class Rate : MonoBehaviour, OnBack
     }
     public void SelectStar(int index)
     {
-        submitButtn.sprite = selectedSprite;
+        submitButtn.sprite = index == -1 ? notSelectedSprite : selectedSprite;
 
 
         selectedIndex = index;

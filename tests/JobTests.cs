@@ -274,7 +274,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Ads_TheSeventhNextLevelShowsAnInterstitial()
+    public void Ads_TheSeventhNextLevelShowsAnInterstitialAndAnAdMobVideoLoadsAgainWhenClosed()
     {
         Start();
         Level(1);
@@ -283,6 +283,9 @@ public class JobTests
             Skip();
             Assert.Equal(next == 7, Output("click ResultPanel NextLevel", "wait 1.5").Contains("AdMob: interstitial shown"));
         }
+        Skip();
+        Assert.True(AdsManager.Instance.ShowRewardAdmob());
+        Assert.True(AdsManager.Instance.ShowRewardAdmob());
     }
 
     [Fact]

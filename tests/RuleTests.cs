@@ -17,6 +17,9 @@ public class RuleTests
         Start(width: 1080, height: 2160);
         Assert.Equal(5.8f, Camera.main.orthographicSize);
         Assert.Equal(300f, ((RectTransform)Find("MenuPanel").transform).sizeDelta.x);
+        Start(width: 1080, height: 2220);
+        Assert.Equal(6.2f, Camera.main.orthographicSize);
+        Assert.Equal(295f, ((RectTransform)Find("MenuPanel").transform).sizeDelta.x);
         Start(width: 1000, height: 1000);
         Assert.Equal(7f, Camera.main.orthographicSize);
         Assert.Equal(257f, ((RectTransform)Find("MenuPanel").transform).sizeDelta.x);
