@@ -178,7 +178,8 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
         }
         // Chapter k (zero-based) sits at y = 271 + 464 * k. With 2 finished chapters that is 1199,
         // so the button is bright outside 999..1399.
-        if (i < 271 + Mathf.Clamp(PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter, 0, Controller.totalChapter - 1) * 464 - 200 || i > 271 + Mathf.Clamp(PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter, 0, Controller.totalChapter - 1) * 464 + 200)
+        int currentChapter = Mathf.Clamp(PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter, 0, Controller.totalChapter - 1);
+        if (i < 271 + currentChapter * 464 - 200 || i > 271 + currentChapter * 464 + 200)
         {
             toLevelImage.color = new Color(1f, 1f, 1f, 0.6f);
         }
