@@ -20,7 +20,7 @@ public class Collector : MonoBehaviour, ICleanable {
 		EffectType effect = EffectType.StarPopUp;
 		if (block != null) {
 			totalMass [(int)block.type] += block.GetComponent<Rigidbody2D> ().mass;
-			selectedLevelMap.OnBlockDetroyed (block, totalMass [(int)block.type]);
+			selectedLevelMap.OnBlockDestroyed (block, totalMass [(int)block.type]);
 			effect = EffectType.Explode;
 		} else if (starBox != null) {
 			selectedLevelMap.OnStarBoxDestroyed (starBox);

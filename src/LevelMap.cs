@@ -22,7 +22,7 @@ public abstract class LevelMap : MonoBehaviour, ICleanable {
 
 	public abstract void DoSlice ();
 
-	public abstract void OnBlockDetroyed (Block block, float mass);
+	public abstract void OnBlockDestroyed (Block block, float mass);
 
 	public abstract void OnClean ();
 

@@ -47,7 +47,7 @@ public class LevelMap_Mode1 : LevelMap {
 		currentTotalSlice++;
 	}
 
-	public override void OnBlockDetroyed (Block block, float mass)
+	public override void OnBlockDestroyed (Block block, float mass)
 	{
 	}
 

@@ -56,7 +56,7 @@ public class LevelMap_Mode2 : LevelMap {
 		GameController.Instance.ui.SetRequirement_Mode2 (currentTotalSlice, totalPossibleSlice, currentTotalMass, totalMass, type);
 	}
 
-	public override void OnBlockDetroyed (Block block, float mass)
+	public override void OnBlockDestroyed (Block block, float mass)
 	{
 		if (block.type == type) {
 			// mass is taken as the running total and replaces the count rather than adding to it.

@@ -59,7 +59,7 @@ public class LevelMap_Mode3 : LevelMap {
 		GameController.Instance.ui.SetRequirement_Mode3 (currentTotalSlice, totalPossibleSlice, currentTotalStarBox, totalStarBox);
 	}
 
-	public override void OnBlockDetroyed (Block block, float mass)
+	public override void OnBlockDestroyed (Block block, float mass)
 	{}
 
 	public override void OnStarBoxDestroyed (StarBox starBox)
