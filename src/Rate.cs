@@ -19,8 +19,8 @@ public class Rate : MonoBehaviour, OnBack
     DateTime openRateTime;
     
 
-    Color selectedCOlor = new Color(255f / 255f, 212f / 255f, 0f / 255f, 1f);
-    Color notSelectedCOlor = new Color(164f / 255f, 164f / 255f, 164f / 255f);
+    Color selectedColor = new Color(255f / 255f, 212f / 255f, 0f / 255f, 1f);
+    Color notSelectedColor = new Color(164f / 255f, 164f / 255f, 164f / 255f);
 
     int selectedIndex = -1;
 
@@ -123,12 +123,12 @@ public class Rate : MonoBehaviour, OnBack
         // Index is zero-based: 2 colours the first three stars and -1 greys all of them.
         for (int i = 0; i <= index; i++)
         {
-            stars[i].color = selectedCOlor;
+            stars[i].color = selectedColor;
         }
 
         for (int i = index + 1; i < stars.Length; i++)
         {
-            stars[i].color = notSelectedCOlor;
+            stars[i].color = notSelectedColor;
         }
     }
 
