@@ -214,7 +214,7 @@ public class GameController : MonoBehaviour, IOnLevelFinished, ICleanable, OnBac
 
     	if(countHint <= 0) {
     		countHint = Random.Range(10, 15);
-    		StartCoroutine(WaitForStuckHIntPanel());
+    		StartCoroutine(WaitForStuckHintPanel());
     	} else if(countTilAd <= 0) {
             // No interstitial on levels 1 to 5, but the counter still resets.
             if(selectedLevelData.level > 5) {
@@ -261,7 +261,7 @@ public class GameController : MonoBehaviour, IOnLevelFinished, ICleanable, OnBac
 		isUsingHint = true;
 	}
 
-	IEnumerator WaitForStuckHIntPanel()
+	IEnumerator WaitForStuckHintPanel()
 	{
 		ui.hintPanel_Stuck.Active();
 		GameObject panel = ui.hintPanel_Stuck.gameObject;
