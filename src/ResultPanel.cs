@@ -145,13 +145,13 @@ public class ResultPanel : MonoBehaviour, OnBack, ICleanable
 
     IEnumerator PrepareMedal(int totalStar)
     {
-        // Sound effects use consecutive enum values from 8, one per medal: 8, 9, 10 for three
-        // stars.
-        int sfx = 8;
+        // Sound effects use consecutive enum values from medal1, one per medal: medal1, medal2,
+        // medal3 for three stars.
+        int sfx = (int)SFX.medal1;
         yield return new WaitForSeconds(0.2f);
         for (int i = 0; i < totalStar; i++)
         {
-            SoundManager.Instance.PlaySFX((SFX)(sfx), 1f);
+            SoundManager.Instance.PlaySFX((SFX)sfx, 1f);
             yield return new WaitForSeconds(0.1f);
             StartCoroutine(MedalPop(i));
             sfx++;
