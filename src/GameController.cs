@@ -136,7 +136,6 @@ public class GameController : MonoBehaviour, IOnLevelFinished, ICleanable, OnBac
 
     IEnumerator HideGame()
     {
-        Vector2 from = Vector2.zero;
         Vector2 to = new Vector2(8.1f, 0);
 
         // A Lerp by 0.3 toward 8.1 never lands exactly: from 0, x goes 2.43, 4.13, 5.32 and so on.

@@ -161,7 +161,6 @@ public class GameUI : MonoBehaviour, ICleanable
 
     IEnumerator HideUI()
     {
-        Vector2 from = Vector2.zero;
         Vector2 to = new Vector2(501, 0);
 
         // The target 501 overshoots the 500 stop, so the loop ends before snapping.

@@ -297,7 +297,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
     {
         // The target is -501, one past the loop bound of -500. Lerp only approaches its target, so
         // without the overshoot the loop would never end.
-        Vector2 from = Vector2.zero, to = new Vector2(-501f, 0);
+        Vector2 to = new Vector2(-501f, 0);
         while (_transform.localPosition.x > -500f)
         {
             _transform.localPosition = Vector3.Lerp(_transform.localPosition, to, 0.3f);
