@@ -46,7 +46,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
         // Each branch matches one aspect ratio within 0.02; 8:16 only when nearer to it than to
         // 0.4865, which lies within 0.02 of it. For example, 1080x1920 gives 0.5625
         // (9:16), so orthographic size is 5 and width is 345 - 7.85 = 337.15.
-        float ratio = ((float)Screen.width) / ((float)Screen.height);
+        float ratio = (float)Screen.width / Screen.height;
         Vector2 newSizeDelta = new Vector2(345f, 314f);
         float newSize = 5f;
         if (Mathf.Abs(ratio - (9f / 16f)) < 0.02f)
