@@ -167,8 +167,8 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
     {
         // Each shortcut button is bright (alpha 0.6) when tapping it would move the list, and dim
         // (0.2) otherwise.
-        float i = menuHolderTransform.localPosition.y;
-        if (i > 400f)
+        float y = menuHolderTransform.localPosition.y;
+        if (y > 400f)
         {
             backToTOpImage.color = new Color(1f, 1f, 1f, 0.6f);
         }
@@ -179,7 +179,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
         // Chapter k (zero-based) sits at y = 271 + 464 * k. With 2 finished chapters that is 1199,
         // so the button is bright outside 999..1399.
         int currentChapter = Mathf.Clamp(PrefInfo.GetTotalFinishedLevel() / Controller.totalLevelPerChapter, 0, Controller.totalChapter - 1);
-        if (i < 271 + currentChapter * 464 - 200 || i > 271 + currentChapter * 464 + 200)
+        if (y < 271 + currentChapter * 464 - 200 || y > 271 + currentChapter * 464 + 200)
         {
             toLevelImage.color = new Color(1f, 1f, 1f, 0.6f);
         }
@@ -187,7 +187,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
         {
             toLevelImage.color = new Color(1f, 1f, 1f, 0.2f);
         }
-        if (i < 271 + (Controller.totalChapter - 1) * 464 - 200)
+        if (y < 271 + (Controller.totalChapter - 1) * 464 - 200)
         {
             toBottomImage.color = new Color(1f, 1f, 1f, 0.6f);
         }
