@@ -21,7 +21,7 @@ public class GameController : MonoBehaviour, IOnLevelFinished, ICleanable, OnBac
 	/// These counters tick down on player actions. Reaching zero fires a prompt or an ad, and the
 	/// counter is then reset to a random or level-based value.
 	/// </summary>
-	int countTilAd2 = 7;
+	int countTilNextLevelAd = 7;
 	int countTilRate = 9;
 	public int countHint = 10;
 	public int countTilAd = 5;
@@ -60,7 +60,7 @@ public class GameController : MonoBehaviour, IOnLevelFinished, ICleanable, OnBac
 
     public void NextLevel()
     {
-        countTilAd2--;
+        countTilNextLevelAd--;
         if(selectedLevelData.level < Controller.totalLevel) 
         {
         	FireBaseManager.Instance.LogLevel(selectedLevelData.level);
@@ -79,8 +79,8 @@ public class GameController : MonoBehaviour, IOnLevelFinished, ICleanable, OnBac
         		}
         	}
 
-        	if(!rateShown && countTilAd2 <= 0) {
-        		countTilAd2 = Random.Range(3, 6);
+        	if(!rateShown && countTilNextLevelAd <= 0) {
+        		countTilNextLevelAd = Random.Range(3, 6);
         		MasterControl.Instance.ShowInterstitialAd();
         		// After an ad, the retry-ad counter gets two more steps.
         		countTilAd += 2;
@@ -222,7 +222,7 @@ public class GameController : MonoBehaviour, IOnLevelFinished, ICleanable, OnBac
             
         	countTilAd = Random.RandomRange(4, 7);
         	// A retry ad also pushes the next-level ad back by one step.
-        	countTilAd2++;
+        	countTilNextLevelAd++;
         	Flash.Instance.Active();
         	StartCoroutine(WaitForPrepareGame(selectedLevelData));
     	} 
