@@ -126,19 +126,19 @@ public class GameUI : MonoBehaviour, ICleanable
         isPopping = false;
     }
 
-    public void SetRequirement_Mode3(int currentCut, int totalCut, int currentBox, int totalZone)
+    public void SetRequirement_Mode3(int currentCut, int totalCut, int currentBox, int totalBox)
     {
         totalStarText.gameObject.active = true;
         totalSliceText.gameObject.active = true;
         totalMassText.gameObject.active = false;
-        if(!totalStarText.text.Equals(currentBox + "/" + totalZone)){
+        if(!totalStarText.text.Equals(currentBox + "/" + totalBox)){
             StartCoroutine(Poppop(totalStarText.transform));
         }
         if(!totalSliceText.text.Equals(currentCut + "/" + totalCut)){
             StartCoroutine(Poppop(totalSliceText.transform));
         }
         totalSliceText.text = currentCut + "/" + totalCut;
-        totalStarText.text = currentBox + "/" + totalZone;
+        totalStarText.text = currentBox + "/" + totalBox;
     }
 
     public void Hide()
