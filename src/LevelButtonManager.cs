@@ -28,7 +28,7 @@ public class LevelButtonManager : MonoBehaviour
         }
         for (int level = 1; level <= buttons.Count; level++)
         {
-            bool open = level == 1 || PrefInfo.IsThisLevelUnlocked(level) || PrefInfo.IsThisLevelUnlocked(level - 1);
+            bool open = level == 1 || PrefInfo.IsThisLevelFinished(level) || PrefInfo.IsThisLevelFinished(level - 1);
             buttons[level - 1].SetUp(data.Get(level), PrefInfo.GetTotalStarForLevel(level), open);
         }
     }

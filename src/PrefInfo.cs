@@ -67,7 +67,7 @@ public class PrefInfo
         int total = 0;
         for(int i = 1; i <= Controller.totalLevel; i++)
         {
-            if (IsThisLevelUnlocked(i))
+            if (IsThisLevelFinished(i))
             {
                 total++;
             }
@@ -80,7 +80,7 @@ public class PrefInfo
         PlayerPrefs.SetInt("TotalSkip", total);
     }
 
-    public static bool IsThisLevelUnlocked(int level)
+    public static bool IsThisLevelFinished(int level)
     {
         // Test mode marks every level finished, so GetTotalFinishedLevel returns totalLevel.
         if (Controller.TEST_MODE) return true;

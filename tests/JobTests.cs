@@ -79,7 +79,7 @@ public class JobTests
         Run("wait 2");
         Assert.Equal(3, Medals());
         Assert.Equal(3, PrefInfo.GetTotalStarForLevel(1));
-        Assert.True(PrefInfo.IsThisLevelUnlocked(1));
+        Assert.True(PrefInfo.IsThisLevelFinished(1));
     }
 
     [Fact]
@@ -178,13 +178,13 @@ public class JobTests
         Assert.Equal(0, Medals());
         Assert.True(Shown("ResultPanel"));
         Assert.Equal("SKIP", Text("SkipButton"));
-        Assert.True(PrefInfo.IsThisLevelUnlocked(1));
+        Assert.True(PrefInfo.IsThisLevelFinished(1));
         Run("click ResultPanel NextLevel", "wait 1.5", "click GameUI ShowSkipPanel", "wait 0.5");
         Assert.True(Shown("VideoIcon"));
         Run("click SkipPanel GetMoreSkip", "wait 0.5", "click GameUI ShowSkipPanel", "wait 0.5", "click SkipPanel UseSkip", "wait 1.5");
         Assert.Equal(0, PrefInfo.GetTotalSkip());
         Assert.True(Shown("ResultPanel"));
-        Assert.True(PrefInfo.IsThisLevelUnlocked(2));
+        Assert.True(PrefInfo.IsThisLevelFinished(2));
     }
 
     [Fact]
