@@ -294,7 +294,7 @@ public class AdsManager : MonoBehaviour {
         MonoBehaviour.print("HandleNativeExpressAdAdLoaded event received");
     }
 
-    public void HandleNativeExpresseAdFailedToLoad(
+    public void HandleNativeExpressAdFailedToLoad(
             object sender, AdFailedToLoadEventArgs args) {
         MonoBehaviour.print(
             "HandleNativeExpressAdFailedToReceiveAd event received with message: " + args.Message);
